@@ -79,7 +79,6 @@ namespace ExcelMerge
             {
                 Hide();
                 this.ShowInTaskbar = false;
-                this.WindowState = FormWindowState.Minimized;
                 Application.Exit();
                 return;
             }
