@@ -49,19 +49,22 @@ namespace ExcelMerge
         private void btn_CsvToExcel_Click(object sender, EventArgs e)
         {
             string oPath = tb_CsvFolder.Text.Trim();
-            // The dot is unescaped and [b-p] covers every letter of jpg, bmp, png, gif and jpeg,
-            // so "a.jpeg" becomes "a" and then "a_new.png". Paths with other endings keep them,
-            // e.g. "a.tif_new.png".
-            string nPath = Regex.Replace(oPath, ".[b-p]{3,4}$", "");
+            // The dot is unescaped and [b-p] covers every letter of jpg, bmp, png, gif and jpeg in
+            // either case, so "a.jpeg" or "a.JPG" becomes "a" and then "a_new.png". Paths with other
+            // endings keep them, e.g. "a.tif_new.png".
+            string nPath = Regex.Replace(oPath, ".[b-p]{3,4}$", "", RegexOptions.IgnoreCase);
             nPath += "_new.png";
             if (File.Exists(oPath))
             {
-                Bitmap bitmap = new Bitmap(Image.FromFile(oPath));
-                // The sample is pixel (1,1), so the image must be at least 2x2 or GetPixel throws.
-                // Every pixel of exactly that colour turns transparent, not only the border.
-                Color color = bitmap.GetPixel(1, 1);
-                bitmap.MakeTransparent(color);
-                bitmap.Save(nPath);
+                using (Image image = Image.FromFile(oPath))
+                using (Bitmap bitmap = new Bitmap(image))
+                {
+                    // The sample is pixel (1,1), so the image must be at least 2x2 or GetPixel throws.
+                    // Every pixel of exactly that colour turns transparent, not only the border.
+                    Color color = bitmap.GetPixel(1, 1);
+                    bitmap.MakeTransparent(color);
+                    bitmap.Save(nPath);
+                }
                 MessageBox.Show("转换成功!");
             }
         }

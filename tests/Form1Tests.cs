@@ -82,6 +82,8 @@ public class Form1Tests : IDisposable
             bitmap.SetPixel(2, 3, Color.Red);
             bitmap.Save(image, ImageFormat.Bmp);
         }
+        string upper = Path.Combine(dir, "b.BMP");
+        File.Copy(image, upper);
         string message = null;
         RunProgram(new[] { "-hangsoftware" }, form =>
         {
@@ -94,11 +96,15 @@ public class Form1Tests : IDisposable
             Field<TextBox>(form, "tb_CsvFolder").Text = image;
             Field<Button>(form, "btn_CsvToExcel").PerformClick();
 
+            WhenDialogOpens(dialog => dialog.Close());
+            Field<TextBox>(form, "tb_CsvFolder").Text = upper;
+            Field<Button>(form, "btn_CsvToExcel").PerformClick();
+
             Field<TextBox>(form, "tb_CsvFolder").Text = Path.Combine(dir, "missing.bmp");
             Field<Button>(form, "btn_CsvToExcel").PerformClick();
         });
         Assert.Equal("转换成功!", message);
-        Assert.Equal(new[] { "a.bmp", "a_new.png" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
+        Assert.Equal(new[] { "a.bmp", "a_new.png", "b.BMP", "b_new.png" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
         using (Bitmap result = new Bitmap(Path.Combine(dir, "a_new.png")))
         {
             Assert.Equal(0, result.GetPixel(0, 0).A);
