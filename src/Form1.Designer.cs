@@ -9,9 +9,9 @@ namespace ExcelMerge
 
 
 
-        private System.Windows.Forms.Button btn_CsvToExcel;
-        private System.Windows.Forms.TextBox tb_CsvFolder;
-        private System.Windows.Forms.Button btn_CsvFolder;
+        private System.Windows.Forms.Button btn_Convert;
+        private System.Windows.Forms.TextBox tb_ImagePath;
+        private System.Windows.Forms.Button btn_ChooseImage;
         private System.Windows.Forms.TextBox textBox2;
         private System.Windows.Forms.Timer ti_ZendetecUsageCount;
         private System.Windows.Forms.PictureBox weixinQRCodePb;
@@ -41,9 +41,9 @@ namespace ExcelMerge
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
-            this.btn_CsvToExcel = new System.Windows.Forms.Button();
-            this.tb_CsvFolder = new System.Windows.Forms.TextBox();
-            this.btn_CsvFolder = new System.Windows.Forms.Button();
+            this.btn_Convert = new System.Windows.Forms.Button();
+            this.tb_ImagePath = new System.Windows.Forms.TextBox();
+            this.btn_ChooseImage = new System.Windows.Forms.Button();
             this.textBox2 = new System.Windows.Forms.TextBox();
             this.ti_ZendetecUsageCount = new System.Windows.Forms.Timer(this.components);
             this.weixinQRCodePb = new System.Windows.Forms.PictureBox();
@@ -52,35 +52,35 @@ namespace ExcelMerge
             ((System.ComponentModel.ISupportInitialize)(this.weixinQRCodePb)).BeginInit();
             this.SuspendLayout();
             // 
-            // btn_CsvToExcel
+            // btn_Convert
             // 
-            this.btn_CsvToExcel.Location = new System.Drawing.Point(693, 53);
-            this.btn_CsvToExcel.Margin = new System.Windows.Forms.Padding(4);
-            this.btn_CsvToExcel.Name = "btn_CsvToExcel";
-            this.btn_CsvToExcel.Size = new System.Drawing.Size(81, 29);
-            this.btn_CsvToExcel.TabIndex = 5;
-            this.btn_CsvToExcel.Text = "转换";
-            this.btn_CsvToExcel.UseVisualStyleBackColor = true;
-            this.btn_CsvToExcel.Click += new System.EventHandler(this.btn_CsvToExcel_Click);
+            this.btn_Convert.Location = new System.Drawing.Point(693, 53);
+            this.btn_Convert.Margin = new System.Windows.Forms.Padding(4);
+            this.btn_Convert.Name = "btn_Convert";
+            this.btn_Convert.Size = new System.Drawing.Size(81, 29);
+            this.btn_Convert.TabIndex = 5;
+            this.btn_Convert.Text = "转换";
+            this.btn_Convert.UseVisualStyleBackColor = true;
+            this.btn_Convert.Click += new System.EventHandler(this.btn_Convert_Click);
             // 
-            // tb_CsvFolder
+            // tb_ImagePath
             // 
-            this.tb_CsvFolder.Location = new System.Drawing.Point(13, 58);
-            this.tb_CsvFolder.Margin = new System.Windows.Forms.Padding(4);
-            this.tb_CsvFolder.Name = "tb_CsvFolder";
-            this.tb_CsvFolder.Size = new System.Drawing.Size(489, 21);
-            this.tb_CsvFolder.TabIndex = 3;
+            this.tb_ImagePath.Location = new System.Drawing.Point(13, 58);
+            this.tb_ImagePath.Margin = new System.Windows.Forms.Padding(4);
+            this.tb_ImagePath.Name = "tb_ImagePath";
+            this.tb_ImagePath.Size = new System.Drawing.Size(489, 21);
+            this.tb_ImagePath.TabIndex = 3;
             // 
-            // btn_CsvFolder
+            // btn_ChooseImage
             // 
-            this.btn_CsvFolder.Location = new System.Drawing.Point(510, 53);
-            this.btn_CsvFolder.Margin = new System.Windows.Forms.Padding(4);
-            this.btn_CsvFolder.Name = "btn_CsvFolder";
-            this.btn_CsvFolder.Size = new System.Drawing.Size(139, 29);
-            this.btn_CsvFolder.TabIndex = 2;
-            this.btn_CsvFolder.Text = "选择图片";
-            this.btn_CsvFolder.UseVisualStyleBackColor = true;
-            this.btn_CsvFolder.Click += new System.EventHandler(this.btn_CsvFolder_Click);
+            this.btn_ChooseImage.Location = new System.Drawing.Point(510, 53);
+            this.btn_ChooseImage.Margin = new System.Windows.Forms.Padding(4);
+            this.btn_ChooseImage.Name = "btn_ChooseImage";
+            this.btn_ChooseImage.Size = new System.Drawing.Size(139, 29);
+            this.btn_ChooseImage.TabIndex = 2;
+            this.btn_ChooseImage.Text = "选择图片";
+            this.btn_ChooseImage.UseVisualStyleBackColor = true;
+            this.btn_ChooseImage.Click += new System.EventHandler(this.btn_ChooseImage_Click);
             // 
             // textBox2
             // 
@@ -135,9 +135,9 @@ namespace ExcelMerge
             this.ClientSize = new System.Drawing.Size(884, 602);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.btn_CsvToExcel);
-            this.Controls.Add(this.tb_CsvFolder);
-            this.Controls.Add(this.btn_CsvFolder);
+            this.Controls.Add(this.btn_Convert);
+            this.Controls.Add(this.tb_ImagePath);
+            this.Controls.Add(this.btn_ChooseImage);
             this.Controls.Add(this.weixinQRCodePb);
             this.Controls.Add(this.textBox2);
             this.Name = "Form1";

@@ -40,15 +40,15 @@ namespace ExcelMerge
             InitializeComponent();
         }
 
-        private void btn_CsvFolder_Click(object sender, EventArgs e)
+        private void btn_ChooseImage_Click(object sender, EventArgs e)
         {
-            tb_CsvFolder.Text = "";
+            tb_ImagePath.Text = "";
             string path = hang.OpenFileDialog("图片格式(*.jpg,*.bmp,*.png,*.gif,*.jpeg)|*.jpg;*.bmp;*.png;*.gif;*.jpeg");
-            tb_CsvFolder.Text = path;
+            tb_ImagePath.Text = path;
         }
-        private void btn_CsvToExcel_Click(object sender, EventArgs e)
+        private void btn_Convert_Click(object sender, EventArgs e)
         {
-            string oPath = tb_CsvFolder.Text.Trim();
+            string oPath = tb_ImagePath.Text.Trim();
             // The dot is unescaped and [b-p] covers every letter of jpg, bmp, png, gif and jpeg in
             // either case, so "a.jpeg" or "a.JPG" becomes "a" and then "a_new.png". Paths with other
             // endings keep them, e.g. "a.tif_new.png".

@@ -62,12 +62,12 @@ public class Form1Tests : IDisposable
                 dialog.ActiveControl.Text = image;
                 dialog.AcceptButton.PerformClick();
             });
-            Field<Button>(form, "btn_CsvFolder").PerformClick();
-            chosen = Field<TextBox>(form, "tb_CsvFolder").Text;
+            Field<Button>(form, "btn_ChooseImage").PerformClick();
+            chosen = Field<TextBox>(form, "tb_ImagePath").Text;
 
             WhenDialogOpens(dialog => dialog.CancelButton.PerformClick());
-            Field<Button>(form, "btn_CsvFolder").PerformClick();
-            cancelled = Field<TextBox>(form, "tb_CsvFolder").Text;
+            Field<Button>(form, "btn_ChooseImage").PerformClick();
+            cancelled = Field<TextBox>(form, "tb_ImagePath").Text;
         });
         Assert.Equal(image, chosen);
         Assert.Equal("", cancelled);
@@ -93,15 +93,15 @@ public class Form1Tests : IDisposable
                 message = (string)dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
                 dialog.Close();
             });
-            Field<TextBox>(form, "tb_CsvFolder").Text = image;
-            Field<Button>(form, "btn_CsvToExcel").PerformClick();
+            Field<TextBox>(form, "tb_ImagePath").Text = image;
+            Field<Button>(form, "btn_Convert").PerformClick();
 
             WhenDialogOpens(dialog => dialog.Close());
-            Field<TextBox>(form, "tb_CsvFolder").Text = upper;
-            Field<Button>(form, "btn_CsvToExcel").PerformClick();
+            Field<TextBox>(form, "tb_ImagePath").Text = upper;
+            Field<Button>(form, "btn_Convert").PerformClick();
 
-            Field<TextBox>(form, "tb_CsvFolder").Text = Path.Combine(dir, "missing.bmp");
-            Field<Button>(form, "btn_CsvToExcel").PerformClick();
+            Field<TextBox>(form, "tb_ImagePath").Text = Path.Combine(dir, "missing.bmp");
+            Field<Button>(form, "btn_Convert").PerformClick();
         });
         Assert.Equal("转换成功!", message);
         Assert.Equal(new[] { "a.bmp", "a_new.png", "b.BMP", "b_new.png" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
