@@ -30,7 +30,7 @@ namespace ExcelMerge
 
         private bool isRegister = true;
         private string regeditKey = "ZendeTecKey001";
-        private string cupSN = hang.getCPUHardDiskSN();
+        private string cpuHardDiskSN = hang.getCPUHardDiskSN();
         private string pathStringTxt = Regex.Replace(Application.ExecutablePath, @"\.exe$", ".txt", RegexOptions.IgnoreCase);
         public Form1(String[] args)
         {
@@ -96,7 +96,7 @@ namespace ExcelMerge
             // Stopping first makes the 60000 ms timer fire only once, so each run posts usage a
             // single time.
             this.ti_ZendetecUsageCount.Stop();
-            hang.Post("http://www.toolsite.example/php/usagecount.php", "machinename=" + this.cupSN + "_" + thisName, Encoding.UTF8);
+            hang.Post("http://www.toolsite.example/php/usagecount.php", "machinename=" + this.cpuHardDiskSN + "_" + thisName, Encoding.UTF8);
         }
 
         private void Form1_Shown(object sender, EventArgs e)
