@@ -108,9 +108,8 @@ namespace ExcelMerge
 
         private void JustNumberKeys(KeyPressEventArgs e)
         {
-            int keyCode = e.KeyChar;
-            // Key code 8 is Backspace, which stays allowed alongside the digits.
-            if (keyCode != 8)
+            // Backspace stays allowed alongside the digits.
+            if (e.KeyChar != (char)Keys.Back)
             {
                 if (!(e.KeyChar >= '0' & e.KeyChar <= '9'))
                 {
